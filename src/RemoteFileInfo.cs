@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 
 namespace ScanFile
@@ -90,7 +91,9 @@ namespace ScanFile
 
                 try
                 {
-                    _MD5HashBuffer = null;
+                    using (MD5 md5 = MD5.Create())
+                    using (FileStream stream = fileAsFile.OpenRead())
+                        _MD5HashBuffer = md5.ComputeHash(stream);
                 }
                 catch (Exception Err)
                 {

@@ -67,9 +67,13 @@ namespace ScanFile.Tests
 
             Assert.Equal(0, Run("srv", "admin", "secret", "C"));
 
-            Assert.Equal("5", Line("C:" + separator + "a.txt")[1]);
+            string[] file = Line("C:" + separator + "a.txt");
+            Assert.Equal("5", file[1]);
+            Assert.Equal("5D41402ABC4B2A76B9719D911017C592", file[5]);
             Assert.Equal("6", Line("C:" + separator + "dir" + separator + "b.txt")[1]);
-            Assert.Equal("0", Line("C:" + separator + "dir")[1]);
+            string[] folder = Line("C:" + separator + "dir");
+            Assert.Equal("0", folder[1]);
+            Assert.Equal("", folder[5]);
             Assert.Equal(3, _Out.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries).Length);
         }
 
