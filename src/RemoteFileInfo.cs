@@ -103,7 +103,7 @@ namespace ScanFile
             }
         }
 
-        public RemoteComputerInfo Compter
+        public RemoteComputerInfo Computer
         {
             get { return Disk.Computer; }
         }
