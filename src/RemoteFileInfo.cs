@@ -127,12 +127,7 @@ namespace ScanFile
         /// <summary>Full path, including the disk's local path</summary>
         public string FullPath
         {
-            get
-            {
-                RemoteDiskInfo disk = Disk;
-                string fullPath = disk.LocalPath + FullPathWithoutDrive;
-                return fullPath;
-            }
+            get { return Disk.LocalPath + FullPathWithoutDrive; }
         }
 
         public string Extension
@@ -200,14 +195,10 @@ namespace ScanFile
         /// </summary>
         private void AddError(Exception err)
         {
-            List<Exception> errors = _Errors;
-            if (errors == null)
-            {
-                errors = new List<Exception>();
-                _Errors = errors;
-            }
+            if (_Errors == null)
+                _Errors = new List<Exception>();
 
-            errors.Add(err);
+            _Errors.Add(err);
         }
     }
 }
